@@ -299,9 +299,8 @@ namespace RSSReader
                 }
                 if (this.comboBox_rssUrls.Items.Count > 0)
                 {
-                    // Index 1 selects the second sorted item; with exactly one make this index is
-                    // out of range and throws.
-                    this.comboBox_rssUrls.SelectedIndex = 1;
+                    // Index 0 selects the first sorted item.
+                    this.comboBox_rssUrls.SelectedIndex = 0;
                 }
             }
         }
@@ -456,7 +455,7 @@ namespace RSSReader
                 {
                     // get the default cars with thier corresponding urifeeds.if not in   
                     //create a xml file and save the list of cars and thier urifeeds.
-                    OrderedTable defaultFeeds = GetDefaultFeedDetails();
+                    OrderedTable defaultFeeds = XmlSerializableClass.Instance.orderedTable;
                     
                     if (defaultFeeds != null)
                     {

@@ -31,6 +31,7 @@ namespace BrariRio.RSS_RssHtmlMaker
             string OriginalXmlLink = Feed.Channels[0].Link;
 
             Html = Html.Replace("%Title%", WebUtility.HtmlEncode(Feed.Channels[0].Title));
+            Html = Html.Replace("%Link%", WebUtility.HtmlEncode(OriginalXmlLink));
             string HtmlItemsList = "";
             string ItemSourceItemSuffix = "";
 

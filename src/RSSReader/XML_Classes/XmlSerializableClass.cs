@@ -60,8 +60,7 @@ namespace RSSReader.XML_Classes
         /// </summary>
         private XmlSerializableClass()
         {
-            // Its default list includes Chrysler, which the form's GetDefaultFeedDetails list does
-            // not.
+            // The default list of all the makes, which the form writes on first run.
             if (xmlFeedDetailsList != null)
             {
                 xmlFeedDetailsList.Add(BrariRioResource.AcuraCarName, BrariRioResource.AcuraUriFeed);
