@@ -95,8 +95,8 @@ namespace BrariRio.Rss
             //If a car-make is given then create a file for the car-make with the valid rss uri
             if (!String.IsNullOrEmpty(obreLinCarMake))
             {
-                // For example, car-make "Audi" caches to RSSCache\Audi.xml, while the manager
-                // registers the bare name "Audi".
+                // For example, car-make "Audi" caches to RSSCache\Audi.xml, which the manager
+                // registers under the bare name "Audi".
                 obreLinCarMake += ".xml";
                 cacheFilePath = Path.Combine(_RssCachePath, obreLinCarMake);
             }
@@ -112,7 +112,7 @@ namespace BrariRio.Rss
                 //Using XML.........to CACHE it.............
                 doc.Save(cacheFilePath);
                 //Just add a new entry............but there is no validation..........
-                RSSCacheManager.Instance.Add(obreLinCarMakeOrg, uri);
+                RSSCacheManager.Instance.Add(obreLinCarMakeOrg, cacheFilePath);
             }
 
 
