@@ -38,7 +38,7 @@ namespace RSSReader
             base.OnLoad(e);
             if (_UpdatedFeedDetails != null)
             {
-                dataGridView_rssUpdatedFeedDetails.DataSource = _UpdatedFeedDetails;
+                dataGridView_rssUpdatedFeedDetails.DataSource = _UpdatedFeedDetails.ConvertAll(feed => new { RssFeedName = feed });
             }
         }
 

@@ -622,6 +622,7 @@ namespace RSSReader
                      //To Display the multiple balloontip
                      Thread.Sleep(1000);
                 }
+                this.BeginInvoke(new MethodInvoker(delegate { new RSSFeedUpdateForm(e.RssFeedName).ShowDialog(); }));
                 // Rebuilds the count cache so the next check compares against the new counts.
                 this.cacheBackgroundWorke.RunWorkerAsync();
             }

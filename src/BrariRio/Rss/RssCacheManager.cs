@@ -115,6 +115,7 @@ namespace BrariRio.Rss
                 cacheXmlDoc.XmlResolver = null;
                 cacheXmlDoc.Load(rssReader);
                 cacheItemCount = GetItemCount(cacheXmlDoc);
+                _RssCacheFeedCountTable.Remove(uri);
                 _RssCacheFeedCountTable.Add(uri, cacheItemCount);
             }
            
