@@ -31,15 +31,16 @@ namespace RSSReader.Tests
 
         static Harness()
         {
-            _Site = Process.Start(new ProcessStartInfo("python3", "feedsite.py --port 0 --folder " + SiteFolder)
+            // The site stops when this process ends and its standard input closes.
+            _Site = Process.Start(new ProcessStartInfo("sh", "-c 'python3 feedsite.py --port 0 --folder " + SiteFolder + " & read line; kill $!'")
             {
                 WorkingDirectory = Path.Combine(_Stubs, "feedsite"),
                 UseShellExecute = false,
+                RedirectStandardInput = true,
                 RedirectStandardOutput = true
             });
             int port = int.Parse(_Site.StandardOutput.ReadLine().Split(' ')[1]);
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
-            AppDomain.CurrentDomain.ProcessExit += delegate { _Site.Kill(); };
         }
 
         private static string FindStubs()
