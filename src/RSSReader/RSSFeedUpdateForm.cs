@@ -72,6 +72,7 @@ namespace RSSReader
             // dataGridView_rssUpdatedFeedDetails
             // 
             this.dataGridView_rssUpdatedFeedDetails.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dataGridView_rssUpdatedFeedDetails.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             this.dataGridView_rssUpdatedFeedDetails.Location = new System.Drawing.Point(12, 12);
             this.dataGridView_rssUpdatedFeedDetails.Name = "dataGridView_rssUpdatedFeedDetails";
             this.dataGridView_rssUpdatedFeedDetails.Size = new System.Drawing.Size(268, 213);

@@ -616,9 +616,9 @@ namespace RSSReader
                 for (int index = 0; index < e.RssFeedName.Count; index++)
                 {
 					string carMake=GetCarMakeFromUri(e.RssFeedName[index]);
-                    // Called from the worker thread; the one-second sleep keeps each balloon on
-                    // screen before the next one replaces it.
-                    RssFeednotifyIcon.ShowBalloonTip(1000,"FeedUpdate - New cars have been added for these carmakes.Please check them.", carMake, ToolTipIcon.Info);
+                    // Shown on the window's thread, which runs the balloon; the worker's one-second
+                    // sleep keeps each balloon on screen before the next one replaces it.
+                    this.Invoke(new MethodInvoker(delegate { RssFeednotifyIcon.ShowBalloonTip(1000,"FeedUpdate - New cars have been added for these carmakes.Please check them.", carMake, ToolTipIcon.Info); }));
                      //To Display the multiple balloontip
                      Thread.Sleep(1000);
                 }
