@@ -128,7 +128,7 @@ namespace RSSReader.Tests
 
         /// <summary>
         /// Runs action while each dialog (modal form) that opens then, on any thread, is handed once to
-        /// answer on its own thread; the default answer closes it. Gives what was seen in order:
+        /// answer on its own thread; the default answer closes it. Gives what was seen there in order:
         /// a message box's text, a balloon's "balloon: text", another dialog's Name.
         /// </summary>
         public static List<string> Answering(Action action, Action<Form> answer = null)
@@ -143,14 +143,19 @@ namespace RSSReader.Tests
                     bool balloon = form.GetType().Name == "BalloonWindow";
                     if ((form.Modal || balloon) && form.IsHandleCreated && handled.Add(form))
                     {
-                        lock (seen)
+                        // Seen on the form's own thread, so a form whose thread runs no messages
+                        // (and so never shows) is not seen.
+                        form.BeginInvoke(new MethodInvoker(delegate
                         {
-                            seen.Add(balloon ? "balloon: " + text.GetValue(form) : (text != null ? (string)text.GetValue(form) : form.Name));
-                        }
-                        if (!balloon)
-                        {
-                            form.BeginInvoke(new MethodInvoker(delegate { (answer ?? (f => f.Close()))(form); }));
-                        }
+                            lock (seen)
+                            {
+                                seen.Add(balloon ? "balloon: " + text.GetValue(form) : (text != null ? (string)text.GetValue(form) : form.Name));
+                            }
+                            if (!balloon)
+                            {
+                                (answer ?? (f => f.Close()))(form);
+                            }
+                        }));
                     }
                 }
             }, null, 100, 100))
