@@ -29,7 +29,7 @@ namespace RSSReader.Tests
             Assert.Contains("<a href=\"http://www.braririo.com/cars/Audi\" target=\"_blank\" class=\"channelTitle\">Audi cars at BrariRio</a>", page);
             Assert.Contains("<a href=\"http://www.braririo.com/cars/Audi/1\" target=\"_blank\" class=\"itemTitle\">Audi Sedan 2026</a>", page);
             Assert.Contains("<a href=\"http://www.braririo.com/cars/Audi/2\" target=\"_blank\" class=\"itemTitle\">Audi Coupe 2025</a>", page);
-            Assert.Contains("Audi Coupe, 13 miles. <a href=\"http://braririo.com/cars/Audi/2\">Details</a>", page);
+            Assert.Contains("Audi Coupe, 13 miles. &lt;a href=&quot;http://braririo.com/cars/Audi/2&quot;&gt;Details&lt;/a&gt;", page);
             Assert.True(Harness.Field<WebBrowser>(form, "webBrowser1").Visible);
             form.Close();
         }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using BrariRio.Rss;
+using BrariRio.RSS_RssHtmlMaker;
 using BrariRio.XML;
 using RSSReader.XML_Classes;
 using Xunit;
@@ -12,7 +13,7 @@ namespace RSSReader.Tests
     public class RssModelTests
     {
         private const string Channel = "<channel><title>{0}</title><link>http://www.braririo.com/cars/{0}</link>"
-            + "<item><title>{0} 1</title><description>See ../cars/{0}/1</description><link>http://www.braririo.com/cars/{0}/1</link></item>"
+            + "<item><title>{0} 1</title><description>New... See ../cars/{0}/1</description><link>http://www.braririo.com/cars/{0}/1</link></item>"
             + "<item><title>{0} 2</title></item></channel>";
 
         private static string Rss(params string[] makes)
@@ -29,7 +30,7 @@ namespace RSSReader.Tests
             Assert.Equal("http://www.braririo.com/cars/Audi", feed.MainChannel.Link);
             RssItem item = feed.MainChannel.Items[0];
             Assert.Equal("Audi 1", item.Title);
-            Assert.Equal("See http://braririo.com/cars/Audi/1", item.Description);
+            Assert.Equal("New... See http://braririo.com/cars/Audi/1", item.Description);
             Assert.Equal("http://www.braririo.com/cars/Audi/1", item.Link);
             Assert.Null(feed.MainChannel.Items[1].Link);
             Assert.Single(RssFeed.FromText(Rss("Kia")).Channels);
@@ -47,10 +48,22 @@ namespace RSSReader.Tests
             Harness.FreshFolder();
 
             RssFeed.CacheAllFeeds("http://www.braririo.com/rss/Acura.xml", "Acura");
+            RssFeed.CacheAllFeeds("http://www.braririo.com/rss/Kia.xml", "");
             File.Delete(Harness.SiteFeed("Acura"));
 
             Assert.Equal(new[] { "Acura Sedan 2026", "Acura Coupe 2025" }, RssFeed.FromFile("Acura").MainChannel.Items.Select(item => item.Title));
+            Assert.Equal("Kia cars at BrariRio", RssFeed.FromFile("").MainChannel.Title);
             Assert.Null(RssFeed.FromFile("Saab"));
+        }
+
+        [Fact]
+        public void HtmlMaker_UsesTheGivenTemplateAndItemParts_AndEachFeedsOwnItemCount()
+        {
+            RssHtmlMaker maker = new RssHtmlMaker();
+            RssFeed one = RssFeed.FromText("<rss><channel><title>Kia</title><link>k</link><item><title>Kia 1</title></item></channel></rss>");
+
+            Assert.Equal("<p>Kia</p>", maker.GetHtmlContents(one, "<p>%Title%</p>", "", ""));
+            Assert.Equal("Audi:[Audi 1|][Audi 2|]", maker.GetHtmlContents(RssFeed.FromText(Rss("Audi")), "%Title%:%Items%", "[%Title%", "|]"));
         }
 
         [Fact]

@@ -27,34 +27,36 @@ namespace BrariRio.RSS_RssHtmlMaker
 
         public string GetHtmlContents(BrariRio.Rss.RssFeed Feed, string Template, string ItemPrefix, string ItemSuffix)
         {
-            string Html = this._HtmlTemplate;
+            // An empty template or item prefix takes the built-in one.
+            string Html = String.IsNullOrEmpty(Template) ? this._HtmlTemplate : Template;
             string OriginalXmlLink = Feed.Channels[0].Link;
 
             Html = Html.Replace("%Title%", WebUtility.HtmlEncode(Feed.Channels[0].Title));
             Html = Html.Replace("%Link%", WebUtility.HtmlEncode(OriginalXmlLink));
             string HtmlItemsList = "";
             string ItemSourceItemSuffix = "";
+            int itemCount = maxItems;
 
-            if (maxItems == 0 || maxItems > Feed.Channels[0].Items.Count)
+            if (itemCount == 0 || itemCount > Feed.Channels[0].Items.Count)
             {
-                maxItems = Feed.Channels[0].Items.Count;
+                itemCount = Feed.Channels[0].Items.Count;
             }
 
            
 
-            for (int i = 0; i < maxItems; i++)
+            for (int i = 0; i < itemCount; i++)
             {
-                ItemSourceItemSuffix = this._HtmlItemPrefix;
+                ItemSourceItemSuffix = String.IsNullOrEmpty(ItemPrefix) ? this._HtmlItemPrefix : ItemPrefix;
                 ItemSourceItemSuffix = ItemSourceItemSuffix.Replace("%Title%", WebUtility.HtmlEncode(Feed.Channels[0].Items[i].Title));
-                ItemSourceItemSuffix = ItemSourceItemSuffix.Replace("%Description%", Feed.Channels[0].Items[i].Description);
+                ItemSourceItemSuffix = ItemSourceItemSuffix.Replace("%Description%", WebUtility.HtmlEncode(Feed.Channels[0].Items[i].Description));
                 ItemSourceItemSuffix = ItemSourceItemSuffix.Replace("%Link%", WebUtility.HtmlEncode(Feed.Channels[0].Items[i].Link));
 
                 HtmlItemsList += ItemSourceItemSuffix;
 
-                ItemSourceItemSuffix = "";
+                ItemSourceItemSuffix = ItemSuffix ?? "";
 
                 ItemSourceItemSuffix = ItemSourceItemSuffix.Replace("%Title%", WebUtility.HtmlEncode(Feed.Channels[0].Items[i].Title));
-                ItemSourceItemSuffix = ItemSourceItemSuffix.Replace("%Description%", Feed.Channels[0].Items[i].Description);
+                ItemSourceItemSuffix = ItemSourceItemSuffix.Replace("%Description%", WebUtility.HtmlEncode(Feed.Channels[0].Items[i].Description));
                 ItemSourceItemSuffix = ItemSourceItemSuffix.Replace("%Link%", WebUtility.HtmlEncode(Feed.Channels[0].Items[i].Link));
 
                 HtmlItemsList += ItemSourceItemSuffix;

@@ -105,7 +105,7 @@ namespace BrariRio.Rss
             
             XmlDocument cacheXmlDoc;
 
-            WebClient wc = new WebClient();
+            using (WebClient wc = new WebClient())
             using (System.IO.Stream s = wc.OpenRead(uri))
             {
                 System.IO.TextReader tr = new System.IO.StreamReader(s);

@@ -66,9 +66,9 @@ namespace BrariRio.Rss
         /// </summary>
         public static RssFeed FromUri(string uri)
         {
-            WebClient client = new WebClient();
             XmlDocument doc;
 
+            using (WebClient client = new WebClient())
             using (Stream stream = client.OpenRead(uri))
             {
                 TextReader tr = new StreamReader(stream);
@@ -89,7 +89,6 @@ namespace BrariRio.Rss
         /// <param name="obreLinCarMake">The car-make the feed is cached for</param>
         public static void CacheAllFeeds(String uri, String obreLinCarMake)
         {
-            WebClient client = new WebClient();
             String obreLinCarMakeOrg = obreLinCarMake;
             String cacheFilePath = _RssCachePath;
             //If a car-make is given then create a file for the car-make with the valid rss uri
@@ -100,7 +99,13 @@ namespace BrariRio.Rss
                 obreLinCarMake += ".xml";
                 cacheFilePath = Path.Combine(_RssCachePath, obreLinCarMake);
             }
+            else
+            {
+                // Without a car-make the file takes the name the feed URI ends with.
+                cacheFilePath = Path.Combine(_RssCachePath, Path.GetFileName(uri));
+            }
 
+            using (WebClient client = new WebClient())
             using (Stream stream = client.OpenRead(uri))
             {
                 TextReader tr = new StreamReader(stream);

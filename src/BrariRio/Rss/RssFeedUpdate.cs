@@ -45,8 +45,8 @@ namespace BrariRio.Rss
                     // raising the event.
                     cacheCount = Int32.Parse(rssCacheTableEnumerator.Value.ToString());
 
-                    WebClient client = new WebClient();
                     // A failed download also throws out of the loop, so no event is raised.
+                    using (WebClient client = new WebClient())
                     using (Stream stream = client.OpenRead(rssCacheTableEnumerator.Key.ToString()))
                     {
                         TextReader tr = new StreamReader(stream);

@@ -63,7 +63,8 @@ namespace BrariRio.Rss
             string strDescription = string.Empty;
             if (!string.IsNullOrEmpty(description))
             {
-                strDescription = description.Replace("..", "http://braririo.com");
+                // Only a relative "../" link is made absolute; other dots, as in "...", stay.
+                strDescription = description.Replace("../", "http://braririo.com/");
             }
             return strDescription;
         }
