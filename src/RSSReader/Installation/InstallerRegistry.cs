@@ -169,6 +169,7 @@ namespace RSSReader.Installation
                 {
 
                 }
+                folder.Close();
             }
 
             // ShortcutName is recomputed here, so it must yield the same name it gave at install
@@ -185,7 +186,10 @@ namespace RSSReader.Installation
             // entry is written and no error is raised.
             RegistryKey folder = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
             if (folder != null)
+            {
                 folder.SetValue(_ApplicationRegisrtyName, Assembly.GetExecutingAssembly().Location);
+                folder.Close();
+            }
         }
 
         /// <summary>

@@ -108,9 +108,16 @@ namespace RSSReader.XML_Classes
             // throw.
             reader.DtdProcessing = DtdProcessing.Prohibit;
             XmlSerializer writer = new XmlSerializer(typeof(OrderedTable));
-            // Throws on malformed XML, and the reader is then never closed.
-            object newobj = writer.Deserialize(reader);
-            reader.Close();
+            // Throws on malformed XML; the reader is closed all the same.
+            object newobj;
+            try
+            {
+                newobj = writer.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+            }
             return (OrderedTable)newobj;
         }
 
