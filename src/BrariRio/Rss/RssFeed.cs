@@ -90,7 +90,8 @@ namespace BrariRio.Rss
         public static void CacheAllFeeds(String uri, String obreLinCarMake)
         {
             String obreLinCarMakeOrg = obreLinCarMake;
-            String cacheFilePath = _RssCachePath;
+            // Without a car-make the file takes the name the feed URI ends with.
+            String cacheFilePath = Path.Combine(_RssCachePath, Path.GetFileName(uri));
             //If a car-make is given then create a file for the car-make with the valid rss uri
             if (!String.IsNullOrEmpty(obreLinCarMake))
             {
@@ -98,11 +99,6 @@ namespace BrariRio.Rss
                 // registers under the bare name "Audi".
                 obreLinCarMake += ".xml";
                 cacheFilePath = Path.Combine(_RssCachePath, obreLinCarMake);
-            }
-            else
-            {
-                // Without a car-make the file takes the name the feed URI ends with.
-                cacheFilePath = Path.Combine(_RssCachePath, Path.GetFileName(uri));
             }
 
             using (WebClient client = new WebClient())
