@@ -134,9 +134,7 @@ namespace RSSReader.Installation
             if (_InstallDesktopShortcut)
             {
                 // Always the desktop of the account running setup.
-                string path = null;
-                if (path == null)
-                    path = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+                string path = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
 
                 CreateShortcut(path, this.ShortcutName, this.ShortcutTarget, this.ShortcutDescription);
             }
