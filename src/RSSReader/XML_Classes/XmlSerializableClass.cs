@@ -107,12 +107,12 @@ namespace RSSReader.XML_Classes
             // DTDs are refused, so a document type declaration in the file makes Deserialize
             // throw.
             reader.DtdProcessing = DtdProcessing.Prohibit;
-            XmlSerializer writer = new XmlSerializer(typeof(OrderedTable));
+            XmlSerializer serializer = new XmlSerializer(typeof(OrderedTable));
             // Throws on malformed XML; the reader is closed all the same.
             object newobj;
             try
             {
-                newobj = writer.Deserialize(reader);
+                newobj = serializer.Deserialize(reader);
             }
             finally
             {
