@@ -27,7 +27,7 @@ namespace RSSReader
         /// Static initializer creates the RSSCache folder under the install folder if needed, so
         /// later saves to FeedCache.xml never fail on a missing directory.
         /// </summary>
-        private static string _RssCachePath = Path.Combine(Directory.CreateDirectory(@Path.Combine(_InstallationFolder, @"RSSCache")).FullName, @"FeedCache.xml");
+        private static string _RssCachePath = Path.Combine(Directory.CreateDirectory(Path.Combine(_InstallationFolder, @"RSSCache")).FullName, @"FeedCache.xml");
 
         private string _HtmlTempPath = string.Empty;
         /// <summary>
@@ -549,8 +549,7 @@ namespace RSSReader
                     // first dot after it, e.g. ".../rss/Audi.xml" gives "Audi". Other URIs give an
                     // empty string.
                     string url = @"http://www.braririo.com/rss/";
-                    bool contains= uri.Contains(url);
-                    if (contains)
+                    if (uri.Contains(url))
                     {
                         string result = uri.Replace(url, "");
                         string[] results = result.Split('.');
