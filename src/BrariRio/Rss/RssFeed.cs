@@ -43,14 +43,14 @@ namespace BrariRio.Rss
                 _RssCachePath = Path.Combine(_InstallationFolder, "RSSCache");
             }
             channels = new List<RssChannel>();
-            // The document element must be <rss>; otherwise xseChannel is null and the next line
+            // The document element must be <rss>; otherwise rssNode is null and the next line
             // throws.
-            XmlNode xseChannel = xmlNode.SelectSingleNode("rss");
-            XmlNodeList xseChildren = xseChannel.ChildNodes;
+            XmlNode rssNode = xmlNode.SelectSingleNode("rss");
+            XmlNodeList rssChildren = rssNode.ChildNodes;
 
             // Every child node of <rss> is parsed as a channel, so each one needs <title> and
             // <link>.
-            foreach (XmlNode channelNode in xseChildren)
+            foreach (XmlNode channelNode in rssChildren)
             {
                 RssChannel channel = new RssChannel(channelNode);
                 channels.Add(channel);

@@ -94,11 +94,11 @@ namespace BrariRio.Rss
             Int32 itemCount = -1;
             if (cacheXmlNode != null)
             {
-                XmlNode xseChannel = cacheXmlNode.SelectSingleNode("rss");
-                XmlNodeList xseChildren = xseChannel.ChildNodes;
-                if ((xseChildren != null) && (xseChildren.Count == 1))
+                XmlNode rssNode = cacheXmlNode.SelectSingleNode("rss");
+                XmlNodeList rssChildren = rssNode.ChildNodes;
+                if ((rssChildren != null) && (rssChildren.Count == 1))
                 { 
-                    RssChannel cacheChannel = new RssChannel(xseChildren[0]);
+                    RssChannel cacheChannel = new RssChannel(rssChildren[0]);
                     itemCount = cacheChannel.Items.Count;
                 }            
             }
