@@ -59,7 +59,7 @@ namespace BrariRio.Rss
 
                     // -1 means the count is unknown. Any change, up or down, is reported; for
                     // example, stored 12 and live 10 reports the key.
-                    if (!(cacheCount == -1) & !(rssCount == -1))
+                    if (cacheCount != -1 && rssCount != -1)
                     {
                         if (rssCount > cacheCount)
                         {
